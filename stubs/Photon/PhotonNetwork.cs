@@ -45,6 +45,7 @@ public static class PhotonNetwork {
     static PhotonNetwork() {
         player = new PhotonPlayer(-1);
         Engine.AfterPhysics += SendViews;
+        Engine.SceneLoaded += WakeOtherClients;
     }
 
     public static bool ConnectUsingSettings(string gameVersion) {
@@ -86,6 +87,24 @@ public static class PhotonNetwork {
     static void Enter(Room r) {
         room = r;
         player = PhotonServer.Join(r);
+    }
+
+    // The room's other clients load the same scene: their copies of its network scripts wake as
+    // their players, and so ask for the views that are theirs.
+    static void WakeOtherClients() {
+        if (!inRoom) return;
+        PhotonPlayer self = player;
+        foreach (PhotonPlayer other in room.players.ToArray()) {
+            if (other == self) continue;
+            player = other;
+            foreach (GameObject go in new List<GameObject>(Engine.Objects)) {
+                if (go.GetComponent<PhotonView>() == null) continue;
+                foreach (MonoBehaviour mb in Engine.Behaviours(go)) {
+                    if (mb is Photon.MonoBehaviour) Engine.Send(mb, "Awake");
+                }
+            }
+        }
+        player = self;
     }
 
     // sendRate times a second (60 frames), each view of this client's hands its state to the room.

@@ -56,7 +56,7 @@ namespace Player {
                     field.GetComponent<InputField>().text = w.Length > 2 ? line.Trim().Substring(line.Trim().IndexOf(w[1]) + w[1].Length + 1) : "";
                     break;
                 case "send":
-                    Send();
+                    Engine.Frame(false, false, new Vector3(0, 0, 0), Send);
                     break;
                 case "show":
                     Show();
@@ -76,6 +76,7 @@ namespace Player {
             for (int i = 0; i < count; i++) Engine.Frame(held && i == 0, held, new Vector3(x, y, 0));
         }
 
+        // The send button's click, handled in a frame as the UI's events are.
         static void Send() {
             foreach (GameObject go in new List<GameObject>(Engine.Objects)) {
                 if (!go.activeInHierarchy) continue;
