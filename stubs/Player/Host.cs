@@ -11,6 +11,7 @@ using UnityEngine.UI;
 namespace Player {
     public static class Host {
         public static void Start() {
+            Engine.Clear();
             Engine.SceneBuilder = Scenes.Build;
             Scenes.RegisterAssets();
             Engine.LoadScene("logo");
