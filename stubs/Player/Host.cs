@@ -54,7 +54,7 @@ namespace Player {
                         Engine.Print("no input field " + w[1]);
                         break;
                     }
-                    field.GetComponent<InputField>().text = w.Length > 2 ? line.Trim().Substring(line.Trim().IndexOf(w[1]) + w[1].Length + 1) : "";
+                    field.GetComponent<InputField>().text = w.Length > 2 ? line.Trim().Substring(line.Trim().IndexOf(w[1], 4) + w[1].Length + 1) : "";
                     break;
                 case "send":
                     Engine.Frame(false, false, new Vector3(0, 0, 0), Send);
