@@ -24,7 +24,8 @@ namespace Player {
 
         // Carries out one command; false on quit.
         public static bool Command(string line) {
-            string[] w = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            line = line.Trim();
+            string[] w = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
             if (w.Length == 0) return true;
             switch (w[0]) {
                 case "quit":
@@ -36,13 +37,13 @@ namespace Player {
                     if (w.Length == 3) {
                         Frames(1, true, Float(w[1]), Float(w[2]));
                     } else {
-                        GameObject go = GameObject.Find(line.Trim().Substring(4));
+                        GameObject go = GameObject.Find(line.Substring(4));
                         if (go == null) {
-                            Engine.Print("no object " + line.Trim().Substring(4));
+                            Engine.Print("no object " + line.Substring(4));
                             break;
                         }
-                        Vector3 p = go.transform.position;
-                        Frames(1, true, p.x * 100 + Engine.Width / 2, p.y * 100 + Engine.Height / 2);
+                        Vector3 p = OnScreen(go);
+                        Frames(1, true, p.x, p.y);
                     }
                     break;
                 case "hold":
@@ -54,7 +55,7 @@ namespace Player {
                         Engine.Print("no input field " + w[1]);
                         break;
                     }
-                    field.GetComponent<InputField>().text = w.Length > 2 ? line.Trim().Substring(line.Trim().IndexOf(w[1], 4) + w[1].Length + 1) : "";
+                    field.GetComponent<InputField>().text = w.Length > 2 ? line.Substring(line.IndexOf(w[1], 4) + w[1].Length + 1) : "";
                     break;
                 case "send":
                     Engine.Frame(false, false, new Vector3(0, 0, 0), Send);
@@ -125,9 +126,15 @@ namespace Player {
                     shown = (sr.sprite == null ? "-" : sr.sprite.name) + " x" + Number(go.transform.lossyScale.x);
                 }
                 if (shown == null) continue;
-                Vector3 p = go.transform.position;
-                Engine.Print(go.name + " (" + Number(p.x * 100 + Engine.Width / 2) + "," + Number(p.y * 100 + Engine.Height / 2) + ") " + shown);
+                Vector3 p = OnScreen(go);
+                Engine.Print(go.name + " (" + Number(p.x) + "," + Number(p.y) + ") " + shown);
             }
+        }
+
+        // The pixel where an object is: the camera's mapping turned round.
+        static Vector3 OnScreen(GameObject go) {
+            Vector3 p = go.transform.position;
+            return new Vector3(p.x * 100 + Engine.Width / 2, p.y * 100 + Engine.Height / 2, 0);
         }
 
         static int Int(string s) { return int.Parse(s, CultureInfo.InvariantCulture); }

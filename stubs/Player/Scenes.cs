@@ -48,8 +48,9 @@ namespace Player {
                 case "title":
                     Script<Title_ButtonCtrl>();
                     Label("Copyright", 0, -2.2f);
-                    Obj("PrivacyLink", 0, -1.8f).AddComponent<Title_PrivacyLink>();
-                    GameObject.Find("PrivacyLink").AddComponent<CircleCollider2D>().radius = 0.15f;
+                    GameObject link = Obj("PrivacyLink", 0, -1.8f);
+                    link.AddComponent<Title_PrivacyLink>();
+                    link.AddComponent<CircleCollider2D>().radius = 0.15f;
                     Button("Button_GameI", 0, 0.4f);
                     Button("Button_GameII", 0, 0);
                     Button("Button_Ranking", 0, -0.4f);
@@ -132,8 +133,9 @@ namespace Player {
             Button("button_back", 0, -1.6f, "Button_OK");
             Button("button_retry", -0.6f, -1.6f, "Button_Retry");
             Button("button_end", 0.6f, -1.6f, "Button_End");
-            Label("StaffRoll", 0, -0.6f).enabled = false;
-            GameObject.Find("StaffRoll").GetComponent<Text>().text = "STAFF ROLL";
+            Text staff = Label("StaffRoll", 0, -0.6f);
+            staff.text = "STAFF ROLL";
+            staff.enabled = false;
             Chars("CharParent_CountD", 0, 0);
             Chars("CharParent_ScoreNC", -1.5f, 2.3f);
             Chars("CharParent_Score", -0.98f, 2.3f);
