@@ -1,5 +1,3 @@
-using System;
-using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -15,18 +13,6 @@ public class GameTests {
         return Play.Run("frames 240");
     }
 
-    static GameObject Newest(int kind) {
-        return Play.Children(GameObject.Find("CharaParent")).Last(c => (int)Play.Field(c.GetComponent<Game_CharaCtrl>(), "chn") == kind);
-    }
-
-    // Where to hold so that a beam, falling 4 a frame from depth 200, meets the chara at its depth.
-    static string Aim(GameObject chara) {
-        Game_CharaCtrl c = chara.GetComponent<Game_CharaCtrl>();
-        float ahead = (200 - (float)Play.Field(c, "chz")) / 4;
-        Vector3 p = chara.transform.position;
-        return Math.Round(p.x * 100 + 160 + (float)Play.Field(c, "chvx") * ahead) + " " + Math.Round(p.y * 100 + 240 + (float)Play.Field(c, "chvy") * ahead);
-    }
-
     [Fact]
     public void CountdownThenTheFirstEnemyIsShotForPoints() {
         Play.Boot();
@@ -39,9 +25,9 @@ public class GameTests {
         Assert.Equal(Play.Font("SCORE:"), Play.Chips("CharParent_ScoreNC"));
         Assert.Equal(Play.Font("00000"), Play.Chips("CharParent_Score"));
         Assert.Contains("SE shot se12 0.75", Play.Run("frames 60"));
-        GameObject enemy = Newest(0);
+        GameObject enemy = Play.Newest(0);
         Assert.Equal("chr_0", enemy.GetComponent<SpriteRenderer>().sprite.name);
-        string shot = Play.Run("hold " + Aim(enemy) + " 30", "frames 20");
+        string shot = Play.Run("hold " + Play.Aim(enemy) + " 30", "frames 20");
         Assert.Contains("SE shot se4 0.75", shot);
         Assert.Contains("SE shot se9 0.75", shot);
         Assert.Equal(6, My0.score);
@@ -53,7 +39,7 @@ public class GameTests {
         StartGame();
         string held = Play.Run("hold 160 100 30");
         Assert.Equal(3, held.Split("se4").Length - 1);
-        Assert.Equal("chr_37", Newest(9).GetComponent<SpriteRenderer>().sprite.name);
+        Assert.Equal("chr_37", Play.Newest(9).GetComponent<SpriteRenderer>().sprite.name);
     }
 
     [Fact]
@@ -72,7 +58,7 @@ public class GameTests {
         };
         foreach (float[] k in cases) {
             Born.ListAnalyze((int)k[0], (int)k[1], (int)k[2]);
-            GameObject chara = Newest((int)k[0]);
+            GameObject chara = Play.Newest((int)k[0]);
             Game_CharaCtrl c = chara.GetComponent<Game_CharaCtrl>();
             Assert.Equal(new[] { k[3], k[4], k[5] }, new[] { (float)Play.Field(c, "chx"), (float)Play.Field(c, "chy"), (float)Play.Field(c, "chz") });
             Assert.Equal(k[6], (float)Play.Field(c, "chvx"), 3);
@@ -81,7 +67,7 @@ public class GameTests {
             Assert.Equal("chr_" + (k[0] * 4), chara.GetComponent<SpriteRenderer>().sprite.name);
         }
         Born.ListAnalyze(3, 2, 1);
-        Assert.True((float)Play.Field(Newest(3).GetComponent<Game_CharaCtrl>(), "chvx") >= 3.25f);
+        Assert.True((float)Play.Field(Play.Newest(3).GetComponent<Game_CharaCtrl>(), "chvx") >= 3.25f);
     }
 
     [Fact]
@@ -137,7 +123,7 @@ public class GameTests {
         My0.SSet(100, false);
         Assert.Contains("SE shot se15 0.75", Play.Run("frames 1"));
         Assert.Equal(350, Game_FinishJudge.extends);
-        string shot = Play.Run("hold " + Aim(Newest(7)) + " 40");
+        string shot = Play.Run("hold " + Play.Aim(Play.Newest(7)) + " 40");
         Assert.Contains("SE shot se10 0.75", shot);
         Assert.Equal(500, Game_FinishJudge.life);
         Assert.Equal(100, My0.score);

@@ -1,4 +1,3 @@
-using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -19,14 +18,9 @@ public class MultiplayerTests {
         return Play.Run("frames 240");
     }
 
-    static GameObject Newest(int kind) {
-        return Play.Children(GameObject.Find("CharaParent")).Last(c => (int)Play.Field(c.GetComponent<Game_CharaCtrl>(), "chn") == kind);
-    }
-
     static string ShootNewEnemy() {
         Play.Get<Game_CharaBorn>("CharaParent").ListAnalyze(0, 1, 2);
-        Vector3 p = Newest(0).transform.position;
-        return Play.Run("hold " + Mathf.RoundToInt(p.x * 100 + 160 + 19) + " " + Mathf.RoundToInt(p.y * 100 + 240) + " 30", "frames 10");
+        return Play.Run("hold " + Play.Aim(Play.Newest(0)) + " 30", "frames 10");
     }
 
     [Fact]
@@ -132,7 +126,7 @@ public class MultiplayerTests {
             new Component[] { Play.Get<Game_FinishJudge>("backg"), Play.Get<Game_FinishJudge>("backg") },
             new Component[] { Play.Get<Game_CharaBorn>("CharaParent"), Play.Get<Game_CharaBorn>("CharaParent") },
             new Component[] { My(0), My(1) },
-            new Component[] { Newest(0).GetComponent<Game_CharaCtrl>(), Newest(6).GetComponent<Game_CharaCtrl>() },
+            new Component[] { Play.Newest(0).GetComponent<Game_CharaCtrl>(), Play.Newest(6).GetComponent<Game_CharaCtrl>() },
         };
         foreach (Component[] p in pairs) {
             PhotonStream written = new PhotonStream(true, null);

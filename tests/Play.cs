@@ -57,9 +57,16 @@ public static class Play {
         return target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(target);
     }
 
-    // The screen pixel of an object, for tap and hold.
-    public static string At(GameObject go, float dx = 0) {
-        Vector3 p = go.transform.position;
-        return Math.Round(p.x * 100 + 160 + dx) + " " + Math.Round(p.y * 100 + 240);
+    // The newest chara of a kind under CharaParent.
+    public static GameObject Newest(int kind) {
+        return Children(GameObject.Find("CharaParent")).Last(c => (int)Field(c.GetComponent<Game_CharaCtrl>(), "chn") == kind);
+    }
+
+    // Where to hold so that a beam, falling 4 a frame from depth 200, meets the chara at its depth.
+    public static string Aim(GameObject chara) {
+        Game_CharaCtrl c = chara.GetComponent<Game_CharaCtrl>();
+        float ahead = (200 - (float)Field(c, "chz")) / 4;
+        Vector3 p = chara.transform.position;
+        return Math.Round(p.x * 100 + 160 + (float)Field(c, "chvx") * ahead) + " " + Math.Round(p.y * 100 + 240 + (float)Field(c, "chvy") * ahead);
     }
 }
