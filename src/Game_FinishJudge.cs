@@ -76,6 +76,7 @@ public class Game_FinishJudge : Photon.MonoBehaviour {
 		// 105 frames give 60 frames of button blinking (104 down to 46), the fade at 45, and the
 		// scene switch at 0.
 		pbc = 105;
+		CharaReset ();
 		// 初期状態セット
 		if (gamem == 0) {
 			life = 500;
@@ -83,7 +84,6 @@ public class Game_FinishJudge : Photon.MonoBehaviour {
 			extends = 100;
 		}
 		gamef = 0;
-		CharaReset ();
 		FadeChange.isFadeIn = true;
 	}
 

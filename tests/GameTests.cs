@@ -172,5 +172,8 @@ public class GameTests {
         Assert.Contains("SE shot se2 0.75", Play.Run("tap button_back"));
         Assert.Contains("scene submit", Play.Run("frames 105"));
         Assert.Equal(score, Game_FinishJudge.rankscore);
+        // The next game starts with the full bar of 500 life, not on the boss's scale.
+        Play.Run("tap Button_OK", "frames 105", "tap Button_GameI", "frames 106");
+        Assert.Equal(140, Play.Get<SpriteRenderer>("Life_0").size.x, 3);
     }
 }
