@@ -57,7 +57,7 @@ public class Game_CharaBorn : Photon.MonoBehaviour {
             {
                 soundM.bgmPlay(5, 0.75f);
                 Game_FinishJudge.life = 500;
-                bgFJ.DrawLife((int)Game_FinishJudge.life);
+                bgFJ.DrawLife(Game_FinishJudge.life);
             }
             //bft終了時にbt開始直前へジャンプしてループ開始
             if (Game_FinishJudge.gamem == 1 && cht >= bstart - 1)
