@@ -140,10 +140,10 @@ public class Game_FinishJudge : Photon.MonoBehaviour {
 						if (col.gameObject.tag == "Button_Retry" && gamem == 1) {
 							// This is sent to all clients, so every player runs the same blink and
 							// retry or exit.
-							base.GetComponent<PhotonView>().RPC ("VGR", PhotonTargets.All);
+							GetComponent<PhotonView>().RPC ("VGR", PhotonTargets.All);
 						}
 						if (col.gameObject.tag == "Button_End" && gamem == 1) {
-							base.GetComponent<PhotonView>().RPC ("VGE", PhotonTargets.All);
+							GetComponent<PhotonView>().RPC ("VGE", PhotonTargets.All);
 						}
 						if (col.gameObject.tag == "Button_OK") {
 							buttonSR = col.gameObject.GetComponent<SpriteRenderer> ();

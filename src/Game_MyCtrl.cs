@@ -61,11 +61,11 @@ public class Game_MyCtrl : Photon.MonoBehaviour {
 			if (mybt > 0) { mybt -= 1; }
 			if (myd > 0) { myd -= 1; }
 			// Remote copies only tick their timers. They take no input.
-			if (base.GetComponent<PhotonView>().isMine || Game_FinishJudge.gamem == 0) {
+			if (GetComponent<PhotonView>().isMine || Game_FinishJudge.gamem == 0) {
 				// Reaching 1000 wins. The RPC is sent each frame from this point until VNC sets
 				// gamef to 2.
 				if (Game_FinishJudge.gamem == 1 && score >= 1000) {
-					base.GetComponent<PhotonView>().RPC ("VNC", PhotonTargets.All);
+					GetComponent<PhotonView>().RPC ("VNC", PhotonTargets.All);
 				}
 				// mybt is the attack cooldown: one attack per 10 frames while held.
 				if (mybt <= 0 && Input.GetMouseButton (0)) {
@@ -77,7 +77,7 @@ public class Game_MyCtrl : Photon.MonoBehaviour {
 					} else {
 						// Sent to all clients so the attack spawns on every screen. VAT also sets
 						// the cooldown everywhere.
-						base.GetComponent<PhotonView>().RPC ("VAT", PhotonTargets.All, tp.x*100, tp.y*100);
+						GetComponent<PhotonView>().RPC ("VAT", PhotonTargets.All, tp.x*100, tp.y*100);
 					}
 
 				}
@@ -85,7 +85,7 @@ public class Game_MyCtrl : Photon.MonoBehaviour {
 			}
 		// ゲーム中以外
 		} else {
-			if (base.GetComponent<PhotonView>().isMine || Game_FinishJudge.gamem == 0) {
+			if (GetComponent<PhotonView>().isMine || Game_FinishJudge.gamem == 0) {
 				damageSR.enabled = false;
 			}
 		}
@@ -153,7 +153,7 @@ public class Game_MyCtrl : Photon.MonoBehaviour {
 	}
 	[PunRPC]
 	void VAT(float x, float y) {
-		if (base.GetComponent<PhotonView>().isMine) {
+		if (GetComponent<PhotonView>().isMine) {
 			soundM.sePlay (4, 0.75f);
 		}
 		// Each slot spawns its own attack type, from 9 to 12.
