@@ -11,8 +11,8 @@ public class Submit_NameSend : MonoBehaviour {
 
 
     void Start () {
-        nameIF = GameObject.Find ("NameSpace").GetComponent<UnityEngine.UI.InputField>();
-        yscoreT = GameObject.Find ("YourScore").GetComponent<UnityEngine.UI.Text>();
+        nameIF = GameObject.Find ("NameSpace").GetComponent<InputField>();
+        yscoreT = GameObject.Find ("YourScore").GetComponent<Text>();
         rankQR = GameObject.Find("QuickRanking").GetComponent<QuickRanking>();
 
         rankQR.FetchRanking(null);
