@@ -987,7 +987,7 @@ public class Game_CharaCtrl : Photon.MonoBehaviour {
                 if(this.cha[2] <= 0){
                     if(Random.value < 0.5){
                         // Half the time it uses a formation attack from 2..8, and the other half a
-                        // direct pattern from 9..12. Range.int excludes the upper bound.
+                        // direct pattern from 9..12. Random.Range(int, int) excludes the upper bound.
                         this.cha[1] = Random.Range(2,9);
                         this.cha[2] = 30f;
                     }else{
